@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -147,7 +148,7 @@ public class GameTests {
 		spawner.SpawnPoint2 = Point(-10, 0, 0);
 		spawner.spawnDelay = 1;
 		spawner.maxAliveCount = 3;
-		var spawns = new System.Collections.Generic.List<(int, float)>();
+		List<(int, float)> spawns = new List<(int, float)>();
 		for (int frame = 1; frame <= 240; frame++) {
 			Run(1);
 			foreach (GameObject villager in Engine.objects.Where(obj => obj.activeInHierarchy && obj.GetComponent<VillagerController>())) {
