@@ -35,13 +35,15 @@ public class Pentagram : MonoBehaviour {
 		yield return new WaitForSeconds(1);
         float duration = 1.5f;
         float magnitude = .15f;
+        Vector3 originalPosition = cameraTransform.localPosition;
         while (duration > 0.0f)
         {
             duration -= Time.deltaTime;
-            // Offsets are added to the previous position each frame.
-            cameraTransform.localPosition += Random.insideUnitSphere * magnitude;
+            // Each frame's offset is taken from the position before the shake.
+            cameraTransform.localPosition = originalPosition + Random.insideUnitSphere * magnitude;
             yield return null;
         }
+        cameraTransform.localPosition = originalPosition;
 	}
 
 	IEnumerator GrowKillingSphere()

@@ -72,6 +72,8 @@ public class SuccubusController : StateBehaviour {
 
 	public void KnockDown_Enter()
 	{
+		// A cast's pending Move would end the knockdown early.
+		CancelInvoke("Move");
 		anim.Play("knockDown");
 	}
 

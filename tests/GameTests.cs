@@ -252,6 +252,15 @@ public class GameTests {
 		}
 		Run(120);
 		Assert.Equal(SuccubusController.succubusStates.Walk, succubus.GetState());
+		while (SuccubusController.succubusStates.Walk.Equals(succubus.GetState())) {
+			Run(1);
+		}
+		Run(180);
+		succubus.Setknock();
+		Run(179);
+		Assert.Equal(SuccubusController.succubusStates.KnockDown, succubus.GetState());
+		Run(1);
+		Assert.Equal(SuccubusController.succubusStates.Walk, succubus.GetState());
 	}
 
 	[Fact]

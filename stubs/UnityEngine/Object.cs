@@ -192,12 +192,18 @@ namespace UnityEngine {
 
 		public void StopAllCoroutines() {
 			foreach (Coroutine coroutine in coroutines) {
-				coroutine.done |= !coroutine.invoked;
+				coroutine.done |= coroutine.invoked == null;
 			}
 		}
 
 		public void Invoke(string methodName, float time) {
-			StartCoroutine(Invoking(methodName, time)).invoked = true;
+			StartCoroutine(Invoking(methodName, time)).invoked = methodName;
+		}
+
+		public void CancelInvoke(string methodName) {
+			foreach (Coroutine coroutine in coroutines) {
+				coroutine.done |= coroutine.invoked == methodName;
+			}
 		}
 
 		IEnumerator Invoking(string methodName, float time) {
@@ -209,7 +215,8 @@ namespace UnityEngine {
 	public class Coroutine {
 		internal IEnumerator routine;
 		internal float resumeAt;
-		internal bool done, invoked;
+		internal bool done;
+		internal string invoked;
 
 		// After yield return null it resumes the next frame, after WaitForSeconds once that time has passed.
 		internal void Resume() {
