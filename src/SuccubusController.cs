@@ -140,9 +140,9 @@ public class SuccubusController : StateBehaviour {
 		meteorCharge.Play();
 		yield return new WaitForSeconds(3);
 		meteorCharge.Stop();
-		GameObject fireball = Instantiate(Meteors);
+		GameObject meteors = Instantiate(Meteors);
 		// The meteors spawn 20 units above where the goat stood when the cast began.
-		fireball.transform.position = fireTarget + new Vector3(0,20,0);
+		meteors.transform.position = fireTarget + new Vector3(0,20,0);
 		Invoke("Move", 2);
 	}
 
